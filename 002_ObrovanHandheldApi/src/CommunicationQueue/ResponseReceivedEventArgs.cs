@@ -1,0 +1,33 @@
+using System;
+
+namespace Obrovan.HandheldApi.CommunicationQueue
+{
+    /// <summary>
+    /// Carries one parsed reply: the response code byte and the payload between that code and the
+    /// checksum.
+    /// </summary>
+    internal class ResponseReceivedEventArgs : EventArgs
+    {
+        private CommunicationStandard.Session.Response _response;
+        private byte[] _data;
+
+        public CommunicationStandard.Session.Response Response
+        {
+            get { return _response; }
+            set { _response = value; }
+        }
+
+        public byte[] Data
+        {
+            get { return _data; }
+            set { _data = value; }
+        }
+
+        public ResponseReceivedEventArgs(CommunicationStandard.Session.Response response, byte[] data)
+        {
+            Response = response;
+            // Data holds only the payload bytes, so an empty array means the reply had no payload.
+            Data = data;
+        }
+    }
+}
