@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 
 using Obrovan.EPC.TDT;
-using Obrovan.EPC.TDT.GS1;
 
 namespace Obrovan.HandheldApi
 {

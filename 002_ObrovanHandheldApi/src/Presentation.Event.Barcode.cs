@@ -1,5 +1,4 @@
 using System;
-using Obrovan.EPC.TDT.GS1;
 
 namespace Obrovan.HandheldApi
 {

@@ -1,7 +1,6 @@
 using System;
 
 using Obrovan.EPC.TDT;
-using Obrovan.EPC.TDT.GS1;
 
 namespace Obrovan.HandheldApi
 {

@@ -1,5 +1,4 @@
 using Obrovan.EPC.TDT;
-using Obrovan.EPC.TDT.GS1;
 
 namespace Obrovan.HandheldApi
 {

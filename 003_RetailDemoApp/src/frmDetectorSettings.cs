@@ -72,7 +72,7 @@ namespace RetailDemoApp
         /// </summary>
         private void btnBeep_Click(object sender, EventArgs e)
         {
-            Program.Controller.Facade.UIPlay(UITune.Beep);
+            Program.Controller.Facade.UIPlay(UITune.Short);
         }
 
         /// <summary>

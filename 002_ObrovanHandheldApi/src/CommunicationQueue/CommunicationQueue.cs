@@ -69,7 +69,7 @@ namespace Obrovan.HandheldApi.CommunicationQueue
             receiveEvent.Set();
         }
 
-        public void SendCommand(CommunicationStandard.Session.Command command, byte[] data)
+        public void SendCommand(Session.Command command, byte[] data)
         {
             if (!this.Disposed)
             {
@@ -92,7 +92,7 @@ namespace Obrovan.HandheldApi.CommunicationQueue
         /// every byte after itself, so two data bytes give 3+2=5 and a six-byte frame. Data longer
         /// than 252 bytes overflows the one-byte length.
         /// </summary>
-        private byte[] EncodeCommand(CommunicationStandard.Session.Command command, byte[] data)
+        private byte[] EncodeCommand(Session.Command command, byte[] data)
         {
             byte[] result = new byte[data.Length + 4];
             result[0] = StartByte;
@@ -306,7 +306,7 @@ namespace Obrovan.HandheldApi.CommunicationQueue
                     if (telegramLength >= dataIndex + 2 && receiveBuffer[telegramLength - 1] == (checksum & 0xFF))
                     {
                         // Response valid; create response object
-                        CommunicationStandard.Session.Response response = (CommunicationStandard.Session.Response)receiveBuffer[dataIndex];
+                        Session.Response response = (Session.Response)receiveBuffer[dataIndex];
                         byte[] data = new byte[telegramLength - 1 - dataIndex - 1];
                         for (int i = 0; i < data.Length; ++i)
                         {

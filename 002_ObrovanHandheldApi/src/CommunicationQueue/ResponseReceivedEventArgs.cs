@@ -8,10 +8,10 @@ namespace Obrovan.HandheldApi.CommunicationQueue
     /// </summary>
     internal class ResponseReceivedEventArgs : EventArgs
     {
-        private CommunicationStandard.Session.Response _response;
+        private Session.Response _response;
         private byte[] _data;
 
-        public CommunicationStandard.Session.Response Response
+        public Session.Response Response
         {
             get { return _response; }
             set { _response = value; }
@@ -23,7 +23,7 @@ namespace Obrovan.HandheldApi.CommunicationQueue
             set { _data = value; }
         }
 
-        public ResponseReceivedEventArgs(CommunicationStandard.Session.Response response, byte[] data)
+        public ResponseReceivedEventArgs(Session.Response response, byte[] data)
         {
             Response = response;
             // Data holds only the payload bytes, so an empty array means the reply had no payload.
