@@ -306,7 +306,8 @@ namespace Obrovan.HandheldApi
                 byte[] newId = new byte[lengthOfIdInBits - 4];
                 Buffer.BlockCopy(data, pointer, newId, 0, lengthOfIdInBits - 4);
                 EpcCode code = new EpcCode(newId);
-                EpcObservation observation = new EpcObservation(code, DateTime.Now, antenna, rssi);
+                EpcObservation observation = new EpcObservation(code, DateTime.Now, rssi, 1);
+                observation.Antenna = antenna;
 
                 pointer += lengthOfIdInBits - 4;
                 pointer += 2; // skip two bytes (previousely seen counter)
