@@ -731,6 +731,7 @@ namespace Obrovan.EPC.TDT
           {
             int intvalue = Convert.ToInt32(value.Substring(0, divisor), 2);
             value = value.Substring(divisor);
+            if (intvalue == 0) { break; }
 
             if (intvalue < 32)
             {
