@@ -213,9 +213,14 @@ namespace Obrovan.HandheldApi.CommunicationQueue
                                     while (receiveBuffer.Length >= 4)
                                     {
                                         ResponseReceivedEventArgs response = null;
+                                        int bufferedBytes = receiveBuffer.Length;
                                         response = this.TryParseResponse();
                                         if (response == null)
                                         {
+                                            // A dropped frame or skipped noise lets the next frame be parsed;
+                                            // an incomplete frame waits for more bytes.
+                                            if (receiveBuffer.Length < bufferedBytes)
+                                                continue;
                                             break;
                                         }
 
