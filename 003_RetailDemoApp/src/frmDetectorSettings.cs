@@ -56,7 +56,7 @@ namespace RetailDemoApp
                 // requested.
                 Program.Controller.Session.RfidSetRegion(RfidRegion.Europe);
             }
-            Program.Controller.Session.RfidSetCWSignal(true, antenna);
+            Program.Controller.Session.RfidSetCWSignal(ckbOff.Checked, antenna);
         }
 
         /// <summary>
