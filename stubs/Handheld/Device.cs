@@ -59,6 +59,7 @@ namespace Handheld
 
         public void Start()
         {
+            stopped = false;
             listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
