@@ -121,15 +121,15 @@ public sealed class AppFixture : IDisposable
         return false;
     }
 
+    // Shows a screen from the menu; each step lets the activation it queued run first.
     public void Show(FormName name)
     {
-        OnUi(() =>
+        if (OnUi(() => Program.Manager.CurrentForm == name))
         {
-            if (Program.Manager.CurrentForm == name) Program.Manager.ShowForm(name == FormName.Battery ? FormName.DetectorSettings : FormName.Battery);
-            Program.Manager.ShowForm(name);
-            return 0;
-        });
-        Thread.Sleep(300);
+            OnUi(() => { Program.Manager.ShowForm(name == FormName.Battery ? FormName.DetectorSettings : FormName.Battery); return 0; });
+        }
+        OnUi(() => { Program.Manager.ShowForm(name); return 0; });
+        OnUi(() => 0);
     }
 
     public Form Form(FormName name)

@@ -124,6 +124,7 @@ public class AppJobTests
     public void ReadSingleShowsPureIdentityOrHexAndClearReadsAgain()
     {
         app.Show(FormName.Read);
+        app.Press(FormName.Read, "btnClear");
         app.Device.Execute("trigger");
         Assert.True(app.WaitFor(() => app.Items(FormName.Read, "lbReadSingle").Length == 2));
         Assert.Equal(new[] { Other, "urn:epc:id:sgtin:0614141.812345.6789" }, app.Items(FormName.Read, "lbReadSingle").OrderBy(x => x));
