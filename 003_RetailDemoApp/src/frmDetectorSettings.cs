@@ -42,12 +42,12 @@ namespace RetailDemoApp
 
 
         /// <summary>
-        /// Turns on the radio frequency continuous wave (cw) and the antenna fields.
+        /// Turns the radio frequency continuous wave (cw) and the antenna fields on or off.
         /// </summary>
         private void ckbOff_CheckStateChanged(object sender, EventArgs e)
         {
-            // The first argument to RfidSetCWSignal is always true, and the checkbox only picks
-            // the second: 0 when cleared and 1 when ticked.
+            // The checkbox turns the wave on or off, and picks the antenna: 0 when cleared and 1
+            // when ticked.
             antenna = 0;
             if (ckbOff.Checked)
             {
