@@ -9,6 +9,7 @@ namespace Obrovan.EPC.TDT
   public class EpcCode
   {
     private readonly byte[] binaryData;
+    private readonly string hexString;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="EpcCode"/> class from the EPC's bytes.
@@ -17,6 +18,7 @@ namespace Obrovan.EPC.TDT
     public EpcCode(byte[] data)
     {
       binaryData = (byte[])data.Clone();
+      hexString = EpcConvert.ConvertToHexStringFromData(binaryData);
     }
 
     /// <summary>
@@ -31,6 +33,7 @@ namespace Obrovan.EPC.TDT
         throw new TDTTranslationException("Invalid hex EPC: " + hex + ".");
       }
       binaryData = EpcConvert.ConvertToDataFromHexString(hex);
+      hexString = EpcConvert.ConvertToHexStringFromData(binaryData);
     }
 
     /// <summary>
@@ -54,7 +57,7 @@ namespace Obrovan.EPC.TDT
     /// </summary>
     public string HexString
     {
-      get { return EpcConvert.ConvertToHexStringFromData(binaryData); }
+      get { return hexString; }
     }
 
     /// <summary>
@@ -83,12 +86,12 @@ namespace Obrovan.EPC.TDT
     public override bool Equals(object obj)
     {
       EpcCode other = obj as EpcCode;
-      return other != null && HexString == other.HexString;
+      return other != null && hexString == other.hexString;
     }
 
     public override int GetHashCode()
     {
-      return HexString.GetHashCode();
+      return hexString.GetHashCode();
     }
 
     public override string ToString()
