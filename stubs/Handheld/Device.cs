@@ -189,6 +189,12 @@ namespace Handheld
 
         private bool Handle(byte code, byte[] d)
         {
+            if (code >= 0x23 && code <= 0x25)
+            {
+                // Seeks for tags for the time in milliseconds that the command asks for, outside the lock so the console still acts.
+                int at = 1 + ((d[0] & 1) != 0 ? d[1] + 1 : 0) + ((d[0] & 16) != 0 ? 4 : 0);
+                Thread.Sleep((d[at] << 8) + d[at + 1]);
+            }
             lock (sync)
             {
                 string text;

@@ -80,6 +80,7 @@ public class AppJobTests
     public void ScreensWaitForTheTrigger(FormName screen, string command)
     {
         app.Show(screen);
+        System.Threading.Thread.Sleep(1000); // a read sent before an earlier pause still takes its seek time
         Assert.Throws<Xunit.Sdk.TrueException>(() => app.DeviceSays(command, null, 1500));
         app.DeviceSays(command, () => app.Device.Execute("trigger"));
     }
