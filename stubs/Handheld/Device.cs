@@ -152,27 +152,29 @@ namespace Handheld
             return Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
         }
 
+        // Where the seek time (milliseconds, high byte first) stands in the standard RFID parameters at d[0..]; the power byte follows.
+        private static int SeekTimeAt(byte[] d)
+        {
+            return 1 + ((d[0] & 1) != 0 ? d[1] + 1 : 0) + ((d[0] & 16) != 0 ? 4 : 0);
+        }
+
         // Reads the standard RFID parameters at d[0..]; returns the tags that answer and where the rest starts.
         private List<Tag> Answering(byte[] d, out int rest, out string text)
         {
-            int flags = d[0], i = 1;
+            int flags = d[0], seek = SeekTimeAt(d);
             List<Tag> result = Tags.ToList();
             text = "";
             if ((flags & 1) != 0)
             {
-                int n = d[i], bank = d[i + 1], addr = (d[i + 2] << 8) + d[i + 3], bits = (d[i + 4] << 8) + d[i + 5];
-                byte[] mask = d.Skip(i + 6).Take(n - 5).ToArray();
+                int n = d[1], bank = d[2], addr = (d[3] << 8) + d[4], bits = (d[5] << 8) + d[6];
+                byte[] mask = d.Skip(7).Take(n - 5).ToArray();
                 bool invert = (flags & 2) != 0;
                 result = result.Where(t => Matches(t.Bank(bank), addr, bits, mask) != invert).ToList();
                 text = string.Format(" (select{0} bank {1} bit {2} length {3} mask {4})", invert ? " not" : "", bank, addr, bits, Hex(mask));
-                i += n + 1;
             }
             if ((flags & 16) != 0)
-            {
-                text += " password " + Hex(d.Skip(i).Take(4));
-                i += 4;
-            }
-            rest = i + 3;
+                text += " password " + Hex(d.Skip(seek - 4).Take(4));
+            rest = seek + 3;
             return result;
         }
 
@@ -191,9 +193,9 @@ namespace Handheld
         {
             if (code >= 0x23 && code <= 0x25)
             {
-                // Seeks for tags for the time in milliseconds that the command asks for, outside the lock so the console still acts.
-                int at = 1 + ((d[0] & 1) != 0 ? d[1] + 1 : 0) + ((d[0] & 16) != 0 ? 4 : 0);
-                Thread.Sleep((d[at] << 8) + d[at + 1]);
+                // Seeks for tags for the time that the command asks for, outside the lock so the console still acts.
+                int seek = SeekTimeAt(d);
+                Thread.Sleep((d[seek] << 8) + d[seek + 1]);
             }
             lock (sync)
             {
