@@ -41,6 +41,7 @@ namespace Obrovan.EPC.TDT
     /// </summary>
     public void Initialize()
     {
+      prefixes = new List<PrefixMatch>();
       // load TDT definitions
       List<string> resourceFileNames = new List<string>();
       foreach (string resourceFileName in Assembly.GetExecutingAssembly().GetManifestResourceNames())
@@ -69,6 +70,7 @@ namespace Obrovan.EPC.TDT
     {
       // map the definitions to their resource names
       LoadDataToDictionary();
+      prefixes = new List<PrefixMatch>();
 
       // add the input definitions files to a list
       List<XmlDefinitions> resourceFileDefinitions = new List<XmlDefinitions>(definitions);
@@ -126,9 +128,12 @@ namespace Obrovan.EPC.TDT
     /// <param name="xmlFileStream">The XML file stream.</param>
     private static void LoadEPCTagDataTranslation(Stream xmlFileStream)
     {
-      XmlReader reader = new XmlTextReader(xmlFileStream);
-      XmlSerializer serializer = new XmlSerializer(typeof(EpcTagDataTranslation));
-      EpcTagDataTranslation result = (EpcTagDataTranslation)serializer.Deserialize(reader);
+      EpcTagDataTranslation result;
+      using (XmlReader reader = new XmlTextReader(xmlFileStream))
+      {
+        XmlSerializer serializer = new XmlSerializer(typeof(EpcTagDataTranslation));
+        result = (EpcTagDataTranslation)serializer.Deserialize(reader);
+      }
       InitFromTDT(result);
     }
 
@@ -154,9 +159,11 @@ namespace Obrovan.EPC.TDT
     private static void LoadGEPC64Table(Stream xmlFileStream)
     {
       gs1cpi = new Dictionary<string, string>();
-      XmlReader reader = new XmlTextReader(xmlFileStream);
-      XmlSerializer serializer = new XmlSerializer(typeof(GEPC64Table));
-      gEPC64Table = (GEPC64Table)serializer.Deserialize(reader);
+      using (XmlReader reader = new XmlTextReader(xmlFileStream))
+      {
+        XmlSerializer serializer = new XmlSerializer(typeof(GEPC64Table));
+        gEPC64Table = (GEPC64Table)serializer.Deserialize(reader);
+      }
       foreach (GEPC64TableEntry entry in gEPC64Table.entry)
       {
         gs1cpi.Add(entry.companyPrefix, entry.index);
@@ -170,9 +177,11 @@ namespace Obrovan.EPC.TDT
     private static void LoadGEPC64TableInReverseOrder(Stream xmlFileStream)
     {
       gs1cpirev = new Dictionary<string, string>();
-      XmlReader reader = new XmlTextReader(xmlFileStream);
-      XmlSerializer serializer = new XmlSerializer(typeof(GEPC64Table));
-      gEPC64Table = (GEPC64Table)serializer.Deserialize(reader);
+      using (XmlReader reader = new XmlTextReader(xmlFileStream))
+      {
+        XmlSerializer serializer = new XmlSerializer(typeof(GEPC64Table));
+        gEPC64Table = (GEPC64Table)serializer.Deserialize(reader);
+      }
       foreach (GEPC64TableEntry entry in gEPC64Table.entry)
       {
         gs1cpirev.Add(entry.index, entry.companyPrefix);
@@ -582,7 +591,7 @@ namespace Obrovan.EPC.TDT
         string value = parameterList[seq];
         if (field.compactionSpecified == false)
         {
-          if (field.characterSet == "")
+          if (!string.IsNullOrEmpty(field.characterSet))
           {
             string regex = "^" + field.characterSet + "$";
             if (Regex.IsMatch(value, regex) == false)
@@ -666,7 +675,7 @@ namespace Obrovan.EPC.TDT
           }
           try
           {
-            if (field.decimalMinimum != "")
+            if (!string.IsNullOrEmpty(field.decimalMinimum))
             {
               long decimalMinimum = Convert.ToInt64(field.decimalMinimum);
               if (long.Parse(data[name]) < decimalMinimum)
@@ -674,16 +683,16 @@ namespace Obrovan.EPC.TDT
                 throw new Exception("TDTNumericOverflow. Value is lower than minimum (name: " + name + ", value: " + value + ", minimum: " + decimalMinimum.ToString() + ").");
               }
             }
-            if (field.decimalMaximum != "")
+            if (!string.IsNullOrEmpty(field.decimalMaximum))
             {
               long decimalMaximum = Convert.ToInt64(field.decimalMaximum);
               if (long.Parse(data[name]) > decimalMaximum)
               {
-                throw new Exception("TDTNumericOverflow. Value is higher than maximum (name: " + name + ", value: " + value + ", minimum: " + decimalMaximum.ToString() + ").");
+                throw new Exception("TDTNumericOverflow. Value is higher than maximum (name: " + name + ", value: " + value + ", maximum: " + decimalMaximum.ToString() + ").");
               }
             }
           }
-          catch { }
+          catch (FormatException) { }
         }
         else
         {
@@ -737,8 +746,7 @@ namespace Obrovan.EPC.TDT
             {
               intvalue += 64;
             }
-
-            if (field.compaction == CompactionMethodList.Item5bit)
+            else if (field.compaction == CompactionMethodList.Item5bit)
             {
               intvalue += 64;
             }

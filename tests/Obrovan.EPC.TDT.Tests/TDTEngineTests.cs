@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Reflection;
 using Obrovan.EPC.TDT;
 using Xunit;
 
@@ -8,10 +6,9 @@ public class TDTEngineTests
     private const string SgtinTag = "urn:epc:tag:sgtin-96:3.0614141.812345.6789";
     private const string SgtinPure = "urn:epc:id:sgtin:0614141.812345.6789";
 
-    // The engine keeps the definitions it loads for the life of the process; each test starts from none.
+    // Each Initialize replaces the definitions that an earlier one loaded.
     private static void Load(params XmlDefinitions[] definitions)
     {
-        typeof(TDTEngine).GetField("prefixes", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<PrefixMatch>());
         if (definitions.Length == 0)
         {
             new TDTEngine().Initialize();
