@@ -10,7 +10,7 @@ namespace Obrovan.HandheldApi
 
         private object lockMe = new object();
 
-        private static Timer timer;
+        private Timer timer;
         private int startDelay = 2000;
         private bool commandSent = false;
         private DateTime lastAnswer = DateTime.MinValue;
@@ -57,7 +57,7 @@ namespace Obrovan.HandheldApi
         public int CheckInterval
         {
             get { return checkInterval; }
-            set { checkInterval = value; }
+            set { checkInterval = value; timer.Change(value, value); }
         }
 
         public ConnectionState(ICommunicationQueue CommunicationQueue)

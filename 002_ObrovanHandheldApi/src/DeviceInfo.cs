@@ -5,7 +5,7 @@ namespace Obrovan.HandheldApi
         public DeviceInfo(string serialNumber, string modelNumber, 
                           string firmwareVersion, string hardwareVersion)
         {
-            ObrovanProductionCode = serialNumber;
+            SerialNumber = serialNumber;
             ModelNumber = modelNumber;
             FirmwareVersion = firmwareVersion;
             HardwareVersion = hardwareVersion;

@@ -47,6 +47,7 @@ namespace Obrovan.HandheldApi
                 this.communicationQueue.OnResponseReceived -= new EventHandler<ResponseReceivedEventArgs>(communicationQueue_OnResponseReceived);
                 this.communicationQueue.Dispose();
                 disposed = true;
+                GC.SuppressFinalize(this);
             }
         }
 
@@ -199,6 +200,9 @@ namespace Obrovan.HandheldApi
                     break;
                 case Error.RfidHighReturnLoss:
                     message = "RFID: High return loss on transmitter.";
+                    break;
+                case Error.RfidBusy:
+                    message = "RFID: Busy.";
                     break;
                 case Error.BarcodeNotAvailable:
                     message = "Barcode: Not available.";
@@ -353,6 +357,9 @@ namespace Obrovan.HandheldApi
 
             if (Convert.ToBoolean(data[1]))
             {
+                if (numberOfTagsRead > 1)
+                    multipleTagsFound = true;
+
                 if (OnSessionRfidWriteDataMoreTagsAvailable != null)
                     OnSessionRfidWriteDataMoreTagsAvailable(this, new RfidWriteDataMoreTagsAvailableEventArgs(multipleTagsFound));
             }
@@ -973,7 +980,7 @@ namespace Obrovan.HandheldApi
         /// <summary>
         /// Sets a timeout for how long the barcode reader will stay active, trying to decode a barcode. 
         /// </summary>
-        /// <param name="duration">The duration to wait in milliseconds.</param>
+        /// <param name="duration">The duration to wait in seconds.</param>
         public void BarcodeTryDecode(int duration)
         {
             byte[] newData = new byte[1];

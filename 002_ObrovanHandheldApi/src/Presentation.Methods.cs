@@ -75,8 +75,8 @@ namespace Obrovan.HandheldApi
                 {
                     SyncTimer timer = timers[timerMethod];
 
-                    // set the start immediatly to zero for an immediatly reset
-                    timer.Change(0, duration);
+                    // the countdown starts again from the full duration
+                    timer.Change(duration, duration);
                 }
             }
         }

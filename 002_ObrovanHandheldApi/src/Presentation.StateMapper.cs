@@ -875,6 +875,11 @@ namespace Obrovan.HandheldApi
 					return;
 				}
 
+				protected internal override void handheldStop(PresentationContext context)
+				{
+					return;
+				}
+
 				protected internal override void nfcReadStart(PresentationContext context)
 				{
 					return;
@@ -885,7 +890,22 @@ namespace Obrovan.HandheldApi
 					return;
 				}
 
+				protected internal override void rfidInventoryLowPowerStart(PresentationContext context)
+				{
+					return;
+				}
+
 				protected internal override void rfidMonitorStart(PresentationContext context)
+				{
+					return;
+				}
+
+				protected internal override void rfidReadDetailedTagInformationStart(PresentationContext context)
+				{
+					return;
+				}
+
+				protected internal override void barcodeReadStart(PresentationContext context)
 				{
 					return;
 				}

@@ -157,6 +157,10 @@ namespace Obrovan.HandheldApi
             session.OnSessionRfidFinishReadCycle -= this.SessionRfidFinishDownloadTags;
             session.OnSessionRfidFailButTagsAvailable -= this.SessionRfidFailButTagsAvailable;
             session.OnSessionRfidWriteDataMoreTagsAvailable -= this.SessionRfidWriteDataMoreTagsAvailable;
+            session.OnSessionRfidWriteNoTagsInField -= this.SessionRfidWriteNoTagsInField;
+            session.OnSessionRfidWriteTooMuchTagsInField -= this.SessionRfidWriteTooMuchTagsInField;
+            session.OnSessionRfidWriteToTagFailed -= this.SessionRfidWriteToTagFailed;
+            session.OnSessionRfidWriteSuccess -= this.SessionRfidWriteSuccessful;
             session.OnSessionRfidReceiveSupportedRegions -= this.SessionRfidReceiveSupportedRegions;
 
             session.OnSessionBarcodeRead -= this.SessionBarcodeReadBarcode;

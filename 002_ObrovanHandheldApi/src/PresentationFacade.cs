@@ -733,6 +733,10 @@ namespace Obrovan.HandheldApi
                 presentation.OnFinishSingleRead -= presentationFacade_OnFinishSingleRead;
                 presentation.OnContinue -= presentationFacade_OnContinue;
                 presentation.OnPause -= presentationFacade_OnPause;
+                presentation.OnFailWriteEpcMultipleRead -= presentationFacade_OnFailWriteEpcMultipleRead;
+                presentation.OnFailWriteEpcZeroRead -= presentationFacade_OnFailWriteEpcZeroRead;
+                presentation.OnFailWriteEpcWriteFailed -= presentationFacade_OnFailWriteEpcWriteFailed;
+                presentation.OnFailWriteEpcVerificationFailed -= presentationFacade_OnFailWriteEpcVerificationFailed;
                 presentation.OnSucceedWriteEPC -= presentationFacade_OnSucceedWriteEPC;
                 presentation.OnConnect -= presentationFacade_OnConnect;
                 presentation.OnDisconnect -= presentationFacade_OnDisconnect;

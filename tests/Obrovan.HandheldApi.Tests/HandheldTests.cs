@@ -30,7 +30,7 @@ public sealed class HandheldFixture : IDisposable
     }
 
     // Does act and returns the first event args of the event that pass the check.
-    public static T Next<T>(object source, string eventName, Action act, Func<T, bool> check = null) where T : EventArgs
+    public static T Next<T>(object source, string eventName, Action act, Func<T, bool> check = null, int milliseconds = 5000) where T : EventArgs
     {
         T got = null;
         ManualResetEvent done = new ManualResetEvent(false);
@@ -40,7 +40,7 @@ public sealed class HandheldFixture : IDisposable
         try
         {
             act();
-            Assert.True(done.WaitOne(5000), "no " + eventName);
+            Assert.True(done.WaitOne(milliseconds), "no " + eventName);
             return got;
         }
         finally { info.RemoveEventHandler(source, handler); }
@@ -64,13 +64,39 @@ public class HandheldTests : IClassFixture<HandheldFixture>
     [Fact]
     public void DeviceInformationComesFromTheDetailsSentOnConnecting()
     {
+        using (Session unconnected = new Session(new TcpPort(TcpPort.FreePort()), false))
+        {
+            Assert.Equal("0", unconnected.HandheldGetInformation().SerialNumber);
+        }
         DeviceInfo info = f.Facade.HandheldGetInformation();
-        for (int i = 0; i < 50 && info.SerialNumber == null; i++) Thread.Sleep(100);
+        for (int i = 0; i < 50 && info.SerialNumber == "0"; i++) Thread.Sleep(100);
         Assert.Equal("RFHH A 042", info.ObrovanProductionCode);
         Assert.Equal("042", info.SerialNumber);
         Assert.Equal("2000", info.ModelNumber);
         Assert.Equal("1.2.3", info.FirmwareVersion);
         Assert.Equal("2.0.1", info.HardwareVersion);
+    }
+
+    [Fact]
+    public void ConnectsWhateverCameBeforeTheHandheld()
+    {
+        int port = TcpPort.FreePort();
+        Device device = new Device(port);
+        Session earlier = new Session(new TcpPort(TcpPort.FreePort()), true);
+        Session session = new Session(new TcpPort(port), true);
+        earlier.Dispose();
+        PresentationFacade facade = new PresentationFacade(session);
+        facade.RfidReadTag();
+        try
+        {
+            HandheldFixture.Next<EventArgs>(facade, "OnConnect", device.Start, null, 15000);
+        }
+        finally
+        {
+            facade.Dispose();
+            session.Dispose();
+            device.Stop();
+        }
     }
 
     [Fact]

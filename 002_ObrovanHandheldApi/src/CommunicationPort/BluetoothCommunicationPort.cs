@@ -103,7 +103,11 @@ namespace Obrovan.HandheldApi.CommunicationPort
                     handheldDevices[selectedHandheldIndex].DeviceAddress, 
                     BluetoothService.SerialPort); 
 
-                // Create the client
+                // Create the client, closing the one of an earlier attempt
+                if (btClient != null)
+                {
+                    btClient.Close();
+                }
                 btClient = new BluetoothClient();
 
                 // Connect to endpoint/BluetoothReader

@@ -33,7 +33,7 @@ namespace Obrovan.HandheldApi.CommunicationPort
             {
                 if (subscribed)
                 {
-                    serialPort.DataReceived -= new SerialDataReceivedEventHandler(OnDataReceived);
+                    serialPort.DataReceived -= new SerialDataReceivedEventHandler(serialPort_DataReceived);
                     subscribed = false;
                 }
                 serialPort.Dispose();
@@ -54,7 +54,7 @@ namespace Obrovan.HandheldApi.CommunicationPort
                 {
                     if (!subscribed)
                     {
-                        serialPort.DataReceived += new SerialDataReceivedEventHandler(OnDataReceived);
+                        serialPort.DataReceived += new SerialDataReceivedEventHandler(serialPort_DataReceived);
                         subscribed = true;
                     }
                     Connected = true;
@@ -72,7 +72,7 @@ namespace Obrovan.HandheldApi.CommunicationPort
             {
                 if (subscribed)
                 {
-                    serialPort.DataReceived -= new SerialDataReceivedEventHandler(OnDataReceived);
+                    serialPort.DataReceived -= new SerialDataReceivedEventHandler(serialPort_DataReceived);
                     subscribed = false;
                 }
                 serialPort.Close();
@@ -124,6 +124,12 @@ namespace Obrovan.HandheldApi.CommunicationPort
         }
 
         public event EventHandler OnDataReceived;
+
+        private void serialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
+        {
+            if (OnDataReceived != null)
+                OnDataReceived(sender, e);
+        }
 
         #endregion        
     }

@@ -60,6 +60,8 @@ namespace Obrovan.HandheldApi.CommunicationQueue
             this.receiveBuffer = new byte[0];
             sendThread = new Thread(new ThreadStart(this.SendThreadExecute));
             receiveThread = new Thread(new ThreadStart(this.ReceiveThreadExecute));
+            sendThread.IsBackground = true;
+            receiveThread.IsBackground = true;
             sendThread.Start();
             receiveThread.Start();
         }
@@ -164,9 +166,11 @@ namespace Obrovan.HandheldApi.CommunicationQueue
                         {
                             Thread.Sleep(1000);
                             // Partial frames from the lost connection are dropped so they cannot
-                            // join with bytes from the new link. This write takes no lock on
-                            // receiveBufferSync.
-                            receiveBuffer = new byte[0];
+                            // join with bytes from the new link.
+                            lock (receiveBufferSync)
+                            {
+                                receiveBuffer = new byte[0];
+                            }
                             port.Connect();
                         }
                     }
