@@ -71,6 +71,9 @@ namespace RetailDemoApp
 
         public void ShowForm(FormName formName)
         {
+            if (formName == this.CurrentForm)
+                return;
+
             forms[formName].Show();
             forms[this.CurrentForm].Hide();
 

@@ -192,7 +192,9 @@ public class AppJobTests
         app.Show(FormName.Battery);
         app.Device.Stop();
         Assert.True(app.WaitFor(() => Program.Manager.CurrentForm == FormName.WaitScreen, 20000));
-        app.Device.Start();
+        app.OnUi(() => { Program.Manager.ShowForm(FormName.WaitScreen); return 0; }); // a second disconnect
+        Assert.True(app.OnUi(() => app.Form(FormName.WaitScreen).Visible));
+        app.DeviceSays("set region", app.Device.Start, 20000);
         Assert.True(app.WaitFor(() => Program.Manager.CurrentForm == FormName.Battery, 20000));
     }
 }
