@@ -243,16 +243,10 @@ namespace Obrovan.EPC.TDT
     /// <returns>Returns the option based on prefix matching and company prefix length.</returns>
     private static Option GetOption(PrefixMatch prefixMatch, string epcIdentifier, int companyPrefixLength)
     {
-      int optionThreadStart = 0;
-      int optionThreadEnd = 0;
-      int optionThreadCount = 0;
       Option option = new Option();
       int optionCounter = 0;
       if (prefixMatch.LevelData.option.Length > 1)
       {
-        optionThreadStart = Environment.TickCount;
-        optionThreadCount++;
-
         foreach (Option opt in prefixMatch.LevelData.option)
         {
           if (Regex.IsMatch(epcIdentifier, opt.pattern))
@@ -272,7 +266,6 @@ namespace Obrovan.EPC.TDT
             }
           }
         }
-        optionThreadEnd = Environment.TickCount;
       }
       else if (prefixMatch.LevelData.option.Length == 1)
       {
@@ -571,12 +564,8 @@ namespace Obrovan.EPC.TDT
       {
         companyPrefixLength = int.Parse(data["gs1companyprefixlength"]);
       }
-      int start = 0;
-      int end = 0;
       PrefixMatch prefixMatch = TDTEngine.GetPrefixMatch(epcIdentifier, tagLength);
-      start = Environment.TickCount;
       Option option = TDTEngine.GetOption(prefixMatch, epcIdentifier, companyPrefixLength);
-      end = Environment.TickCount;
       string opt = option.optionKey;
       Match match = Regex.Match(epcIdentifier, option.pattern);
       List<string> parameterList = new List<string>();
@@ -924,9 +913,7 @@ namespace Obrovan.EPC.TDT
           }
         }
       }
-      end = Environment.TickCount;
-      string result = TDTEngine.BuildGrammar(outputOption.grammar, data);
-      return result;
+      return TDTEngine.BuildGrammar(outputOption.grammar, data);
     }
   }
 }
