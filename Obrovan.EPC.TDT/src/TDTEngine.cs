@@ -79,7 +79,7 @@ namespace Obrovan.EPC.TDT
       {
         if (resourceFileDefinitions.Contains(entry))
         {
-          LoadEPCTagDataTranslation(Assembly.GetExecutingAssembly().GetManifestResourceStream(data[entry].ToString()));
+          LoadEPCTagDataTranslation(Assembly.GetExecutingAssembly().GetManifestResourceStream(data[entry]));
 
           // remove any duplicate definition (take only the first entry into account)
           while (resourceFileDefinitions.Contains(entry))
@@ -198,7 +198,7 @@ namespace Obrovan.EPC.TDT
     {
       StringBuilder buff = new StringBuilder();
       List<PrefixMatch> temp = new List<PrefixMatch>();
-      temp.AddRange(TDTEngine.prefixes.ToArray());
+      temp.AddRange(TDTEngine.prefixes);
       List<PrefixMatch> bucket;
       int index = 0;
       while (temp.Count > 1)
@@ -226,7 +226,7 @@ namespace Obrovan.EPC.TDT
       }
       if (temp.Count == 1)
       {
-        return temp.ToArray()[0];
+        return temp[0];
       }
       else
       {
@@ -356,7 +356,6 @@ namespace Obrovan.EPC.TDT
             {
               throw new Exception("Number of parameters is incorrect for rule " + function_only + ".");
             }
-            string inValue = parameters[0];
             string lookupTable = parameters[1];
             string inColumn = parameters[2];
             string newValue = parameters[3];
@@ -834,7 +833,7 @@ namespace Obrovan.EPC.TDT
             {
               if (refDef.padDir == PadDirectionList.LEFT)
               {
-                if (System.Text.RegularExpressions.Regex.IsMatch(data[name], @"[^1-9A-Za-z]") == false)
+                if (Regex.IsMatch(data[name], @"[^1-9A-Za-z]") == false)
                 {
                   data[name] = data[name].TrimStart(refDef.padChar[0]);
                 }
