@@ -92,7 +92,7 @@ namespace Obrovan.EPC.TDT
     /// <param name="hex">Any string which satisfies the pattern ^[0-9A-F]*$
     /// </param>
     /// <returns>
-    /// Returns a string with binary form charactersInBinary
+    /// Returns a string with binary form characters.
     /// The length of the string equals the length of the input string * 4.
     /// </returns>
     public static string ConvertToBinaryStringFromHexString(string hex)

@@ -153,7 +153,7 @@ namespace Obrovan.EPC.TDT
     }
 
     /// <summary>
-    /// Loads the GEP c64 table.
+    /// Loads the 64-bit company prefix table, from company prefix to index.
     /// </summary>
     /// <param name="xmlFileStream">The XML file stream.</param>
     private static void LoadGEPC64Table(Stream xmlFileStream)
@@ -171,7 +171,7 @@ namespace Obrovan.EPC.TDT
     }
 
     /// <summary>
-    /// Loads the GEP c64 table in reverse order.
+    /// Loads the 64-bit company prefix table in reverse order, from index to company prefix.
     /// </summary>
     /// <param name="xmlFileStream">The XML file stream.</param>
     private static void LoadGEPC64TableInReverseOrder(Stream xmlFileStream)
