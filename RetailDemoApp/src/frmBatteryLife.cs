@@ -45,7 +45,7 @@ namespace RetailDemoApp
 
         private void FormUpdateMethod(int batteryLifePercentage)
         {
-            lblBattery.Text = string.Format(batteryLifePercentage.ToString() + " %", new object[] { });
+            lblBattery.Text = batteryLifePercentage.ToString() + " %";
             pbBatteryLife.Value = batteryLifePercentage;
         }
 
