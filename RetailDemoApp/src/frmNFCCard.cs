@@ -66,10 +66,9 @@ namespace RetailDemoApp
         /// </summary>
         private void facade_OnReadNfcCard(object sender, ReadNfcCardEventArgs e)
         {
-            UpdateUIDelegate MyUpdateUIDelegate = new UpdateUIDelegate(FormUpdateMethod);
             // The card number is turned into text here, and the label update is queued on the
             // form's thread without blocking the caller.
-            this.BeginInvoke(MyUpdateUIDelegate, new object[] { e.CardNumber.ToString() });
+            this.BeginInvoke(new UpdateUIDelegate(FormUpdateMethod), new object[] { e.CardNumber.ToString() });
         }
         private delegate void UpdateUIDelegate(string serialNumber);
 

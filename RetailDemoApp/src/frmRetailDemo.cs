@@ -95,10 +95,9 @@ namespace RetailDemoApp
         /// </summary>
         private void facade_OnReadRFIDTagsFiltered( object sender, ReadRfidTagsFilteredEventArgs e )
         {
-            UpdateUIDelegate MyUpdateUIDelegate = new UpdateUIDelegate(FormUpdateMethod);
             // The collection itself is handed to the UI thread and is read when the queued update
             // runs.
-            this.BeginInvoke( MyUpdateUIDelegate, new object[] { e.EpcObservationCollection } );
+            this.BeginInvoke( new UpdateUIDelegate(FormUpdateMethod), new object[] { e.EpcObservationCollection } );
         }
         private delegate void UpdateUIDelegate( System.Collections.ObjectModel.Collection<EpcObservation> epcObservationCollection);
 

@@ -80,8 +80,7 @@ namespace RetailDemoApp
         {
             // All four failure events post the same "fail" key, so the user sees one message
             // whatever caused the failure.
-            MessageBoxDelegate MyUpdateUIDelegate = new MessageBoxDelegate( ShowMessageBoxAsync );
-            this.BeginInvoke( MyUpdateUIDelegate, new object[] { "fail" } );
+            this.BeginInvoke( new MessageBoxDelegate( ShowMessageBoxAsync ), new object[] { "fail" } );
         }
 
         /// <summary>
@@ -89,8 +88,7 @@ namespace RetailDemoApp
         /// </summary>
         private void Facade_OnFailWriteEpcWriteFailed( object sender, EventArgs e )
         {
-            MessageBoxDelegate MyUpdateUIDelegate = new MessageBoxDelegate( ShowMessageBoxAsync );
-            this.BeginInvoke( MyUpdateUIDelegate, new object[] { "fail" } );
+            this.BeginInvoke( new MessageBoxDelegate( ShowMessageBoxAsync ), new object[] { "fail" } );
         }
 
         /// <summary>
@@ -98,8 +96,7 @@ namespace RetailDemoApp
         /// </summary>
         private void Facade_OnFailWriteEpcZeroRead( object sender, EventArgs e )
         {
-            MessageBoxDelegate MyUpdateUIDelegate = new MessageBoxDelegate( ShowMessageBoxAsync );
-            this.BeginInvoke( MyUpdateUIDelegate, new object[] { "fail" } );
+            this.BeginInvoke( new MessageBoxDelegate( ShowMessageBoxAsync ), new object[] { "fail" } );
         }
 
         /// <summary>
@@ -107,8 +104,7 @@ namespace RetailDemoApp
         /// </summary>
         private void Facade_OnFailWriteEpcMultipleRead( object sender, EventArgs e )
         {
-            MessageBoxDelegate MyUpdateUIDelegate = new MessageBoxDelegate( ShowMessageBoxAsync );
-            this.BeginInvoke( MyUpdateUIDelegate, new object[] { "fail" } );
+            this.BeginInvoke( new MessageBoxDelegate( ShowMessageBoxAsync ), new object[] { "fail" } );
         }
 
         /// <summary>
@@ -116,9 +112,8 @@ namespace RetailDemoApp
         /// </summary>
         private void facade_OnSucceedWriteEpc( object sender, EventArgs e )
         {
-            MessageBoxDelegate MyUpdateUIDelegate = new MessageBoxDelegate( ShowMessageBoxAsync );
             // A successful write posts the "done" key, which shows the success box.
-            this.BeginInvoke( MyUpdateUIDelegate, new object[] { "done" } );
+            this.BeginInvoke( new MessageBoxDelegate( ShowMessageBoxAsync ), new object[] { "done" } );
         }
 
         /// <summary>
@@ -181,10 +176,9 @@ namespace RetailDemoApp
                 }
                 catch( TDTTranslationException )
                 {
-                    MessageBoxDelegate MyUpdateUIDelegate = new MessageBoxDelegate( ShowMessageBoxAsync );
                     // Posted rather than called directly, so the box appears after this click
                     // handler returns.
-                    this.BeginInvoke( MyUpdateUIDelegate, new object[] { "invalid" } );
+                    this.BeginInvoke( new MessageBoxDelegate( ShowMessageBoxAsync ), new object[] { "invalid" } );
                 }
             }
         }
