@@ -146,8 +146,7 @@ namespace RetailDemoApp
                 // Duplicates are found by hex string with a linear search, so codes repeated
                 // within one batch are also dropped. For example, a batch of 100 codes checked
                 // against 500 listed items costs up to 50,000 comparisons.
-                bool control = lbInventoryItemsList.Items.Contains( epc.EpcCode.HexString );
-                if( !control )
+                if( !lbInventoryItemsList.Items.Contains( epc.EpcCode.HexString ) )
                 {
                     lbInventoryItemsList.Items.Add( epc.EpcCode.HexString );
                 }
