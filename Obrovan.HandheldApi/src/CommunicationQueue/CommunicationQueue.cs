@@ -326,12 +326,11 @@ namespace Obrovan.HandheldApi.CommunicationQueue
                     }
 
                     // In all cases: remove the received data from the receive buffer
-                    int offset2 = telegramLength;
-                    byte[] tmpBuffer2 = receiveBuffer;
-                    receiveBuffer = new byte[receiveBuffer.Length - offset2];
-                    for (int i = offset2; i < tmpBuffer2.Length; ++i)
+                    byte[] tmpBuffer = receiveBuffer;
+                    receiveBuffer = new byte[receiveBuffer.Length - telegramLength];
+                    for (int i = telegramLength; i < tmpBuffer.Length; ++i)
                     {
-                        receiveBuffer[i - offset2] = tmpBuffer2[i];
+                        receiveBuffer[i - telegramLength] = tmpBuffer[i];
                     }
                 }
             }
