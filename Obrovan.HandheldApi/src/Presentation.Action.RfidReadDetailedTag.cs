@@ -37,13 +37,13 @@ namespace Obrovan.HandheldApi
                     temp |= (e.Data[1] << 16);
                     temp |= (e.Data[0] << 24);
 
-                    RfidEpcMdid extendedData = (RfidEpcMdid)((temp & 0x7F_F0_00) >> 12);
-                    int MaxRSSI = (temp & 0xFF_F);
-                    bool operating = (temp & 0x80_0000) > 0;
+                    RfidEpcMdid tagMdid = (RfidEpcMdid)((temp & 0x7F_F0_00) >> 12);
+                    int tagModelNumber = (temp & 0xFF_F);
+                    bool tagXtid = (temp & 0x80_0000) > 0;
 
                     if (OnReadDetailedTagInformation != null)
                     {
-                        OnReadDetailedTagInformation(this, new ReadDetailedTagInformationEventArgs(extendedData, MaxRSSI, operating));
+                        OnReadDetailedTagInformation(this, new ReadDetailedTagInformationEventArgs(tagMdid, tagModelNumber, tagXtid));
                     }
                 }
 
