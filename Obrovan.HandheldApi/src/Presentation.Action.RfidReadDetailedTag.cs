@@ -37,9 +37,9 @@ namespace Obrovan.HandheldApi
                     temp |= (e.Data[1] << 16);
                     temp |= (e.Data[0] << 24);
 
-                    RfidEpcMdid tagMdid = (RfidEpcMdid)((temp & 0x7F_F0_00) >> 12);
-                    int tagModelNumber = (temp & 0xFF_F);
-                    bool tagXtid = (temp & 0x80_0000) > 0;
+                    RfidEpcMdid tagMdid = (RfidEpcMdid)((temp & 0x7FF000) >> 12);
+                    int tagModelNumber = (temp & 0xFFF);
+                    bool tagXtid = (temp & 0x800000) > 0;
 
                     if (OnReadDetailedTagInformation != null)
                     {
