@@ -99,16 +99,16 @@ namespace Obrovan.HandheldApi
                 }
 
 
-                var list2 = new Collection<EpcObservation>();
+                var tags = new Collection<EpcObservation>();
 
                 foreach (var obs in singleTags)
                 {
-                    list2.Add(obs);
+                    tags.Add(obs);
                 }
 
                 if (OnReadRFIDTags != null)
                 {
-                    OnReadRFIDTags(this, new ReadRfidTagsEventArgs(list2));
+                    OnReadRFIDTags(this, new ReadRfidTagsEventArgs(tags));
                 }
             }
         }
