@@ -10,7 +10,7 @@ namespace Obrovan.HandheldApi
     {
         #region constructor & destructor
 
-        public Session(Obrovan.HandheldApi.CommunicationQueue.ICommunicationPort port, bool connectionStateEnable)
+        public Session(ICommunicationPort port, bool connectionStateEnable)
         {
             DeviceInfo = new DeviceInfo("0", "0", "0.0.0", "0.0.0");
             this.port = port;
