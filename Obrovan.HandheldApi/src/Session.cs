@@ -440,7 +440,7 @@ namespace Obrovan.HandheldApi
         }
         private void ParsePacketNfcCardFound(byte[] data)
         {
-            Int32 cardNumber = Convert.ToInt32((data[0] << 24) | (data[1] << 16) | (data[2] << 8) | data[3]);
+            Int32 cardNumber = (data[0] << 24) | (data[1] << 16) | (data[2] << 8) | data[3];
             if (OnSessionNfcCardRead != null)
                 OnSessionNfcCardRead(this, new RfidReadCardEventArgs(cardNumber));
         }
@@ -469,7 +469,7 @@ namespace Obrovan.HandheldApi
 
             // first byte flags
             data.Add(0x00);
-            RfidFlag dataFlags = (RfidFlag)0;
+            RfidFlag dataFlags = 0;
             if (select != null)
             {
                 dataFlags |= RfidFlag.Select;
