@@ -528,7 +528,7 @@ namespace Obrovan.HandheldApi
         /// </summary>
         public void RfidMonitorStart()
         {
-            RfidMonitorStart((Select)null);
+            RfidMonitorStart(null);
         }
 
         /// <summary>
@@ -548,7 +548,7 @@ namespace Obrovan.HandheldApi
         /// </summary>
         public void RfidReadSingle()
         {
-            RfidReadSingle((Select)null);
+            RfidReadSingle(null);
         }
 
         /// <summary>
@@ -565,7 +565,7 @@ namespace Obrovan.HandheldApi
         /// </summary>
         public void RfidReadTag()
         {
-            RfidReadTag((EpcCode)null);
+            RfidReadTag(null);
         }
 
         /// <summary>
